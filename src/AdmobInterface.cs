@@ -161,6 +161,9 @@ public class AdmobInterface : MonoBehaviour
         {
             if (loadingMask == null)
             {
+                // A blank placeholder, kept across scenes with the ad object.
+                loadingMask = new GameObject("LoadingMask");
+                loadingMask.transform.parent = transform;
             }
             return loadingMask;
         }
@@ -189,10 +192,9 @@ public class AdmobInterface : MonoBehaviour
 
     IEnumerator ShowMask()
     {
-        
+        LoadingMask.SetActive(true);
         yield return new WaitForSeconds(4);
-        
-        
+        LoadingMask.SetActive(false);
     }
 
     /// <summary>

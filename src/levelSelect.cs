@@ -12,7 +12,6 @@ public class levelSelect : MonoBehaviour {
     public static string level;
 	void Start ()
     {
-       PlayerPrefs.SetInt("level", 140);
        print(PlayerPrefs.GetInt("level"));
 
         // Expects at least 200 children, each with a Text as its first child. The names "1".."200"

@@ -56,7 +56,8 @@ public class player : Singleton<player>
             if (PlayerPrefs.GetInt("level") == 200)
                 PlayerPrefs.SetInt("level", 0);
 
-            level = PlayerPrefs.GetInt("level");
+            // A level chosen in the menu is played instead of the saved one; button "n" is level n - 1.
+            level = levelSelect.call ? int.Parse(levelSelect.level) - 1 : PlayerPrefs.GetInt("level");
             l.text = "LEVEL " + (level + 1);
         }
         else
