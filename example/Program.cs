@@ -158,7 +158,6 @@ public static class Program
         for (int n = 0; n < 200; n++)
         {
             menu.allLevels[n] = AddButton(menu.transform, "Button", menu.buttonClick);
-            AddText(menu.allLevels[n].transform, "Text");
         }
     }
 
@@ -236,14 +235,14 @@ public static class Program
 
     static Text AddText(Transform parent, string name)
     {
-        var label = new GameObject(name);
-        label.transform.parent = parent;
-        return label.AddComponent<Text>();
+        return AddPanel(parent, name, true).AddComponent<Text>();
     }
 
+    // A button with its label as child 0.
     static Button AddButton(Transform parent, string name, Action onClick)
     {
-        var button = AddText(parent, name).gameObject.AddComponent<Button>();
+        var button = AddPanel(parent, name, true).AddComponent<Button>();
+        AddText(button.transform, "Text").text = name;
         wired[button] = onClick;
         return button;
     }
