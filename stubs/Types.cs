@@ -2,6 +2,7 @@
 // PlayerPrefs (in memory), Resources (text files beside the assembly), Debug (the console),
 // Rigidbody, Animator, AudioSource and the assets. No physics, animation or sound happens.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -91,7 +92,7 @@ namespace UnityEngine
     // In memory: an absent key reads as 0 or "".
     public static class PlayerPrefs
     {
-        static readonly System.Collections.Generic.Dictionary<string, object> prefs = new System.Collections.Generic.Dictionary<string, object>();
+        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
 
         public static int GetInt(string key)
         {
