@@ -108,7 +108,7 @@ public static class Program
             }
         }
         var platform = tag == "Finish" ? finish : top;
-        var hit = platform == null ? null : tag == "Finish" ? platform : Enumerable.Range(0, platform.childCount).Select(platform.GetChild).FirstOrDefault(c => c.gameObject.tag == tag);
+        var hit = platform == null || tag == "Finish" ? platform : Enumerable.Range(0, platform.childCount).Select(platform.GetChild).FirstOrDefault(c => c.gameObject.tag == tag);
         if (hit == null)
         {
             return false;
