@@ -33,26 +33,26 @@ public class ui : Singleton<ui>
 
     public void UpdateLevelTxt(int level)
     {
-        foreach (var score in levelTxt)
+        foreach (var text in levelTxt)
         {
             // Each label shows the localized "Level" text followed by the number. Level 3 gives
             // that text plus "3".
-            score.text = LocalizationManager.GetInstance.GetValue("Level") + level;
+            text.text = LocalizationManager.GetInstance.GetValue("Level") + level;
         }
     }
     public void UpdateCurrentScoreTxt(int score)
     {
-        foreach (var varianble in currentScoreTxt)
+        foreach (var text in currentScoreTxt)
         {
-            varianble.text = LocalizationManager.GetInstance.GetValue("Score")  + score;
+            text.text = LocalizationManager.GetInstance.GetValue("Score")  + score;
         }
     }
 
     public void UpdateBestScoreTxt()
     {
-        foreach (var varianble in BestScoreTxt)
+        foreach (var text in BestScoreTxt)
         {
-            varianble.text = LocalizationManager.GetInstance.GetValue("Best") + PlayerPrefs.GetInt("BestScore").ToString();
+            text.text = LocalizationManager.GetInstance.GetValue("Best") + PlayerPrefs.GetInt("BestScore").ToString();
         }
     }
    
