@@ -1,10 +1,10 @@
 using UnityEngine;
 public class camFollow : MonoBehaviour
 {
-    Vector3 camfollow;
+    Vector3 target;
     Transform player;
     public Transform win;
-    bool yes = true;
+    bool slowFollow = true;
 	// Use this for initialization
 	void Start ()
     {
@@ -18,16 +18,16 @@ public class camFollow : MonoBehaviour
     {
         if (player) {
             // The target sits 2 units above the player, keeping the camera's x and z.
-            camfollow = new Vector3(transform.position.x, player.position.y + 2, transform.position.z);
-            if (yes)
+            target = new Vector3(transform.position.x, player.position.y + 2, transform.position.z);
+            if (slowFollow)
             {
-                transform.position = Vector3.Lerp(transform.position, camfollow, Time.deltaTime);
+                transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime);
             }
             // Once the camera rises above the target, the slow follow is switched off for good.
             // From then on it only moves down, closing about 2·deltaTime of the gap per frame.
             if (transform.position.y > player.transform.position.y+ 2) {
-                yes = false;
-                transform.position = Vector3.Lerp(transform.position, camfollow, Time.deltaTime *2); 
+                slowFollow = false;
+                transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime *2); 
 
             }
         }
