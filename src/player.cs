@@ -17,9 +17,9 @@ public class player : Singleton<player>
 
     Rigidbody rb;
     float i,  collisionTime;
-    int j, k,m, count, score, level;
+    int j, spinCount,m, count, score, level;
 
-    bool go = true, smash, off, single;
+    bool canFinish = true, smash, breaking, single;
 
     public int dropForce = 70;
 
@@ -89,7 +89,7 @@ public class player : Singleton<player>
                 if (i % 3 == 0)
                 {
                     spin.Add(temp);
-                    k++;
+                    spinCount++;
                 }
             }
 
@@ -114,7 +114,7 @@ public class player : Singleton<player>
                 if (i % 2.5f == 0)
                 {
                     spin.Add(temp);
-                    k++;
+                    spinCount++;
                 }
             }
 
@@ -137,7 +137,7 @@ public class player : Singleton<player>
                 if (i % 2 == 0)
                 {
                     spin.Add(temp);
-                    k++;
+                    spinCount++;
                 }
             }
 
@@ -160,7 +160,7 @@ public class player : Singleton<player>
                 if (i % 1.5f == 0)
                 {
                     spin.Add(temp);
-                    k++;
+                    spinCount++;
                 }
             }
 
@@ -185,7 +185,7 @@ public class player : Singleton<player>
                 if (i % 1 == 0)
                 {
                     spin.Add(temp);
-                    k++;
+                    spinCount++;
                 }
             }
 
@@ -268,9 +268,9 @@ public class player : Singleton<player>
     {
         if (collision.gameObject.tag == "enemy")
         {
-            // smash is cleared after the first break, but off stays true. Every platform hit in
+            // smash is cleared after the first break, but breaking stays true. Every platform hit in
             // the same dive keeps breaking until the ball lands on a plane.
-            if (smash || off)
+            if (smash || breaking)
             {
                 temp = Instantiate(crushes);
                 temp.transform.position=new Vector3(0, collision.transform.position.y, 0);
@@ -289,7 +289,7 @@ public class player : Singleton<player>
                 sound.Play();
 
                 smash = false;
-                off = true;
+                breaking = true;
                 rb.velocity = new Vector3(0, -dropForce * Time.deltaTime * 5, 0);
             }
             else
@@ -335,16 +335,16 @@ public class player : Singleton<player>
             }
 
             else
-                off = false;
+                breaking = false;
 
             if (rb.velocity == new Vector3(0, 0, 0))
                 rb.velocity = new Vector3(0, 50 * Time.deltaTime*5, 0);
         }
 
-        // go makes the finish act once, even when the ball bounces on it again.
-        if (collision.gameObject.tag == "Finish"&&go)
+        // canFinish makes the finish act once, even when the ball bounces on it again.
+        if (collision.gameObject.tag == "Finish"&&canFinish)
         {
-            go = false;
+            canFinish = false;
             levelSelect.call = false;
             anim.Play("player");
             sound.clip = win;
