@@ -11,15 +11,15 @@ public class player : Singleton<player>
     public GameObject crushes;
     public GameObject playerParticles;
 
-    GameObject temp, temp1;
+    GameObject temp;
     List<GameObject> spin;
     List<int> rotate;
 
     Rigidbody rb;
     float i,  collisionTime;
-    int j, spinCount,m, count, score, level;
+    int j, spinCount, count, score, level;
 
-    bool canFinish = true, smash, breaking, single;
+    bool canFinish = true, smash, breaking;
 
     public int dropForce = 70;
 
@@ -420,7 +420,6 @@ public class player : Singleton<player>
 
 public class rotator : MonoBehaviour
 {
-    private float rotationX = 0f;
 
     public float speed = 100f;
     void Update()
