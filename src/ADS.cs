@@ -24,7 +24,7 @@ public class ADS : Singleton<ADS>
             // Only a fully watched ad revives the player. A skipped or failed ad gives nothing.
             case ShowResult.Finished:
                 Debug.Log("The ad was successfully shown.");
-                Singleton<player>.Instance.Revieve();
+                Singleton<player>.Instance.Revive();
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");

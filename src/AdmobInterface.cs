@@ -212,7 +212,7 @@ public class AdmobInterface : MonoBehaviour
         {
             if (isFinished)
             {
-                Singleton<player>.Instance.Revieve();
+                Singleton<player>.Instance.Revive();
             }
         }else if(eventName == AdmobEvent.onRewardedVideoStarted)
         {

@@ -325,7 +325,7 @@ public class player : Singleton<player>
                 sound.clip = destroy;
                 sound.Play();
 
-                // Hides the ball and freezes physics until Revieve undoes both.
+                // Hides the ball and freezes physics until Revive undoes both.
                 transform.GetChild(0).gameObject.SetActive(false);
                 rb.isKinematic = true;
 
@@ -378,7 +378,7 @@ public class player : Singleton<player>
         collisionTime = 0;
     }
 
-    public void Revieve()
+    public void Revive()
     {
         // Clearing smash and lifting the ball 2 units keeps the plane that ended the run from
         // ending it again.
