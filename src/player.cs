@@ -301,7 +301,7 @@ public class player : Singleton<player>
             }
 
             // If the ball is left resting with no speed, check gives it a bounce one second later.
-            if (rb.velocity == new Vector3(0, 0, 0))
+            if (rb.velocity == Vector3.zero)
             {
                 Invoke("check", 1);
             }
@@ -337,7 +337,7 @@ public class player : Singleton<player>
             else
                 breaking = false;
 
-            if (rb.velocity == new Vector3(0, 0, 0))
+            if (rb.velocity == Vector3.zero)
                 rb.velocity = new Vector3(0, 50 * Time.deltaTime*5, 0);
         }
 
@@ -393,7 +393,7 @@ public class player : Singleton<player>
 
     void check()
     {
-        if (rb.velocity == new Vector3(0, 0, 0))
+        if (rb.velocity == Vector3.zero)
             rb.velocity = new Vector3(0, 50*Time.deltaTime*5, 0);
     }
 

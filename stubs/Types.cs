@@ -18,6 +18,8 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+
         // Approximately equal, as in Unity.
         public static bool operator ==(Vector3 a, Vector3 b)
         {
