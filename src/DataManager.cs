@@ -203,7 +203,7 @@ public class DataManager : Singleton<DataManager>
 
     void InitSceneImfor()
     {
-        string sceceImforStr = null;
+        string sceneImforStr = null;
         // There is one entry per build scene, minus one, and only the first starts unlocked. Five
         // build scenes give "1,0,0,0".
         sceneUnlockImfor = new int[UnityEngine.SceneManagement.SceneManager.sceneCountInBuildSettings - 1];
@@ -211,23 +211,23 @@ public class DataManager : Singleton<DataManager>
         {
             if (i == 0)
             {
-                sceceImforStr = "1";
+                sceneImforStr = "1";
                 sceneUnlockImfor[i] = 1;
             }
             else
             {
-                sceceImforStr += ",0";
+                sceneImforStr += ",0";
                 sceneUnlockImfor[i] = 0;
             }
         }
-        PlayerPrefs.SetString(Const.PlayerPrefsUnlockSceneImfor, sceceImforStr);
+        PlayerPrefs.SetString(Const.PlayerPrefsUnlockSceneImfor, sceneImforStr);
     }
 
     void GetSceneImfor()
     {
-        string sceceImforStr = PlayerPrefs.GetString(Const.PlayerPrefsUnlockSceneImfor);
+        string sceneImforStr = PlayerPrefs.GetString(Const.PlayerPrefsUnlockSceneImfor);
 
-        string[] sceneImforStrArray = sceceImforStr.Split(',');
+        string[] sceneImforStrArray = sceneImforStr.Split(',');
 
         // The length comes from the build settings, not from the stored string. Missing entries
         // load as locked and extra ones are dropped.
@@ -247,33 +247,33 @@ public class DataManager : Singleton<DataManager>
 
     void SaveSceneImfor()
     {
-        string sceceImforStr = null;
+        string sceneImforStr = null;
         for (int i = 0; i < sceneUnlockImfor.Length; i++)
         {
             if (i < sceneUnlockImfor.Length - 1)
             {
                 if(sceneUnlockImfor[i] == 1)
                 {
-                    sceceImforStr = sceceImforStr + "1" + ",";
+                    sceneImforStr = sceneImforStr + "1" + ",";
                 }
                 else
                 {
-                    sceceImforStr = sceceImforStr + "0" + ",";
+                    sceneImforStr = sceneImforStr + "0" + ",";
                 }
             }
             else
             {
                 if (sceneUnlockImfor[i] == 1)
                 {
-                    sceceImforStr = sceceImforStr + "1";
+                    sceneImforStr = sceneImforStr + "1";
                 }
                 else
                 {
-                    sceceImforStr = sceceImforStr + "0";
+                    sceneImforStr = sceneImforStr + "0";
                 }
             }
         }
-        PlayerPrefs.SetString(Const.PlayerPrefsUnlockSceneImfor, sceceImforStr);
+        PlayerPrefs.SetString(Const.PlayerPrefsUnlockSceneImfor, sceneImforStr);
     }
 
     public void ChangeSceneImfor(int index)
