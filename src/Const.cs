@@ -37,7 +37,7 @@ public static class Const
     /// </summary>
     public static string GunImfor = "GunImfor";
 
-    public static string PlayerPrefsSpninnerIndex = "playerIndex";
+    public static string PlayerPrefsSpinnerIndex = "playerIndex";
 
 
 }

@@ -339,9 +339,9 @@ public class DataManager : Singleton<DataManager>
             InitBuyImfor();
         }
 
-        if (!PlayerPrefs.HasKey(Const.PlayerPrefsSpninnerIndex))
+        if (!PlayerPrefs.HasKey(Const.PlayerPrefsSpinnerIndex))
         {
-            PlayerPrefs.SetInt(Const.PlayerPrefsSpninnerIndex, 0);
+            PlayerPrefs.SetInt(Const.PlayerPrefsSpinnerIndex, 0);
 
         }
 
