@@ -8,7 +8,7 @@ public class levelSelect : MonoBehaviour {
     /// <summary>
     /// These are static so the scene loaded by buttonClick can read them.
     /// </summary>
-    public static bool call = false;
+    public static bool chosen = false;
     public static string level;
 	void Start ()
     {
@@ -42,7 +42,7 @@ public class levelSelect : MonoBehaviour {
 
     public void buttonClick()
     {
-        call = true;
+        chosen = true;
         // The level is taken as a string from the clicked button's name. The next scene in build
         // order is then loaded.
         level = EventSystem.current.currentSelectedGameObject.transform.name;

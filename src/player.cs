@@ -57,7 +57,7 @@ public class player : Singleton<player>
                 PlayerPrefs.SetInt("level", 0);
 
             // A level chosen in the menu is played instead of the saved one; button "n" is level n - 1.
-            level = levelSelect.call ? int.Parse(levelSelect.level) - 1 : PlayerPrefs.GetInt("level");
+            level = levelSelect.chosen ? int.Parse(levelSelect.level) - 1 : PlayerPrefs.GetInt("level");
             l.text = "LEVEL " + (level + 1);
         }
         else
@@ -345,7 +345,7 @@ public class player : Singleton<player>
         if (collision.gameObject.tag == "Finish"&&canFinish)
         {
             canFinish = false;
-            levelSelect.call = false;
+            levelSelect.chosen = false;
             anim.Play("player");
             sound.clip = win;
             sound.Play();
